@@ -43,6 +43,6 @@ namespace TorroRel.Services.Http
         /// <param name="httpRequest">Запрос в формате HttpRequestMessage</param>
         /// <param name="token">Jwt-токен</param>
         /// <returns></returns>
-        Task<(HttpStatusCode, string)> SendAsync(HttpRequestMessage httpRequest, string token);
+        Task<(HttpStatusCode StatusCode, string Content)> SendAsync(HttpRequestMessage httpRequest, string token);
     }
 }

@@ -110,7 +110,7 @@ namespace TorroRel.Services.Http {
             }
         }
 
-        public async Task<(HttpStatusCode,string)> SendAsync(HttpRequestMessage httpRequest, string token) {
+        public async Task<(HttpStatusCode StatusCode, string Content)> SendAsync(HttpRequestMessage httpRequest, string token) {
             AddAuthToken(httpRequest, token);
             _logger.Info("REQUEST: " + httpRequest.RequestUri.OriginalString);
           

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using TorroRel.Models;
@@ -76,11 +74,8 @@ namespace TorroRel.Tests
             Assert.Equal("433", version.Value.DashboardViewer.Build);
             Assert.Equal("2026-11-02", version.Value.DataManagementService.BuildDate);
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var closedPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var unreachable = await _server.Auth.GetVersion(new PrepareRequestData { Domain = "http://localhost:" + closedPort, Token = "x" });
+            var closed = new PrepareRequestData { Domain = "http://localhost:" + StubServerFixture.FreePort(), Token = "x" };
+            var unreachable = await _server.Auth.GetVersion(closed);
             Assert.Equal(Status.Fail, unreachable.Status);
             Assert.StartsWith("[Exception]:", unreachable.Error);
         }

@@ -27,11 +27,7 @@ namespace TorroRel.Tests
 
         public StubServerFixture()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
+            var port = FreePort();
             _server = new SelnonixStubServer(Path.Combine(AppContext.BaseDirectory, "data.json"));
             _server.Start(port);
             Domain = "http://localhost:" + port;
@@ -41,6 +37,15 @@ namespace TorroRel.Tests
             Auth = container.Resolve<ISelnonixAuthApiService>();
             Workspaces = container.Resolve<ISelnonixWorkspaceApiService>();
             Http = container.Resolve<ISelnonixHttpClient>();
+        }
+
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public void Dispose() => _server.Stop();

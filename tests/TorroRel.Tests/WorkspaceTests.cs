@@ -41,6 +41,7 @@ namespace TorroRel.Tests
             var sales = model.Value.Tables.Single(t => t.name == "Sales");
             Assert.Equal(new[] { "Date", "ProductId", "Amount" }, sales.columns.Select(c => c.name));
             Assert.Equal(new[] { "Total Amount", "Sales Count" }, sales.measures.Select(m => m.Name));
+            Assert.Equal("Totals", sales.measures[0].DisplayFolder);
             Assert.Equal("t-product", model.Value.Relationships.Single().toTableId);
             Assert.Equal("Tea buyers", model.Value.Roles.Single().name);
         }

@@ -41,7 +41,7 @@ namespace TorroRel.Models
         [JsonProperty("isSimpleMeasure")]
         public bool IsSimpleMeasure { get; set; }
 
-        [JsonProperty("displayFoldere")]
+        [JsonProperty("displayFolder")]
         public string DisplayFolder { get; set; }
 
         [JsonProperty("errorMessage")]

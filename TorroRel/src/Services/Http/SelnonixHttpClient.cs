@@ -14,9 +14,9 @@ using TorroRel.Models;
 
 namespace TorroRel.Services.Http {
     public sealed class SelnonixHttpClient : ISelnonixHttpClient {
-        private readonly System.Net.Http.HttpClient _client;
+        private readonly HttpClient _client;
         private readonly ILog _logger = LogManager.GetLogger("HttpClient");
-        public SelnonixHttpClient(System.Net.Http.HttpClient client) {
+        public SelnonixHttpClient(HttpClient client) {
             _client = client;
             _client.Timeout = TimeSpan.FromSeconds(1000);
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;          
@@ -28,8 +28,7 @@ namespace TorroRel.Services.Http {
             AddAuthToken(httpRequestMessage, token);
             httpRequestMessage.Content = new StringContent(jsonPayload, Encoding.UTF8, "application/json");
 
-            var result = await SendAsync<T>(httpRequestMessage);
-            return result;
+            return await SendAsync<T>(httpRequestMessage);
         }
 
         public async Task<BaseApiDto<T>> SendAsync<T>(HttpRequestMessage httpRequest, string token) {
@@ -89,14 +88,7 @@ namespace TorroRel.Services.Http {
                         ? $"HTTP {(int)response.StatusCode} body hidden (sensitive type {typeof(T).Name}, len={content?.Length ?? 0})"
                         : content;
                     dto.Error = safe_err;
-                    if (safe_err == content)
-                    {
-                        _logger.Error(content);
-                    }
-                    else
-                    {
-                        _logger.Error(safe_err);
-                    }
+                    _logger.Error(safe_err);
                 }
 
                 return dto;

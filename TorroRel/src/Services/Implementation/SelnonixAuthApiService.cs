@@ -53,8 +53,7 @@ namespace TorroRel.Services.Implementation {
             };
 
             httpRequest.Content = new FormUrlEncodedContent(dict);
-            var resp = await _httpClient.SendAsync<TokenResponse>(httpRequest);
-            return resp;
+            return await _httpClient.SendAsync<TokenResponse>(httpRequest);
         }
 
         public async Task<BaseApiDto<TokenResponse>> GetToken(string code, string domain) {
@@ -76,8 +75,7 @@ namespace TorroRel.Services.Implementation {
             };
 
             httpRequest.Content = new FormUrlEncodedContent(dict);
-            var resp = await _httpClient.SendAsync<TokenResponse>(httpRequest);
-            return resp;
+            return await _httpClient.SendAsync<TokenResponse>(httpRequest);
         }
 
         public async Task<BaseApiDto<TokenResponse>> GetFreshToken(string refreshToken, string domain) {
@@ -94,8 +92,7 @@ namespace TorroRel.Services.Implementation {
             };
 
             httpRequest.Content = new FormUrlEncodedContent(dict);
-            var resp = await _httpClient.SendAsync<TokenResponse>(httpRequest);
-            return resp;
+            return await _httpClient.SendAsync<TokenResponse>(httpRequest);
         }
 
         public async Task<BaseApiDto<VersionResponse>> GetVersion(PrepareRequestData prep)
@@ -104,8 +101,7 @@ namespace TorroRel.Services.Implementation {
 
             var httpRequest = new HttpRequestMessage(HttpMethod.Get, url);
              
-            var resp =  await _httpClient.SendAsync<VersionResponse>(httpRequest, prep.Token);
-            return resp;
+            return await _httpClient.SendAsync<VersionResponse>(httpRequest, prep.Token);
         }
 
         public async Task<BaseApiDto<TokenResponse>> get_sso_token(string domain, CancellationToken cancel_token = new CancellationToken()) {
